@@ -66,6 +66,7 @@ public class AppChair : MonoBehaviour
         // Stops every coroutine on this object, including WaitFirstAd, so an ad shown within
         // firstAdDelay cancels the delayed first ad.
         StopAllCoroutines();
+        firstShown = true;
         StartCoroutine(SafetyTimer());
     }
 
@@ -108,7 +109,7 @@ public class AppChair : MonoBehaviour
         }
 
         //Level to Map = Same scene (Level)
-        if (currentScene == "LevelScene" && prevScene != "MainMenu" && prevScene != "CubIntro")
+        else if (currentScene == "LevelScene" && prevScene != "MainMenu" && prevScene != "CubIntro")
         {
             ShowAd();
         }
@@ -116,7 +117,7 @@ public class AppChair : MonoBehaviour
 
     void OnApplicationPause(bool pause)
     {
-        // Resume ads wait until the first delayed ad has fired, so startup is not interrupted
+        // Resume ads wait until the first ad has been shown, so startup is not interrupted
         // twice.
         if (!firstShown)
             return;

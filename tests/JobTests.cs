@@ -70,6 +70,8 @@ public class JobTests
         Play("wait 0.2");
         AppChair.Instance.ShowAdSafely();
         Assert.Equal(3, Ads);
+        Play("wait 5.1", "resume"); // the early ad counts as the first
+        Assert.Equal(4, Ads);
     }
 
     [Fact]
@@ -79,10 +81,10 @@ public class JobTests
         Assert.Equal(0, Ads);
         Play("load Map", "load Map");
         Assert.Equal(1, Ads);
-        Play("load LevelScene");
-        Assert.Equal(2, Ads);
+        Play("load LevelScene", "load LevelScene");
+        Assert.Equal(3, Ads);
         Play("load MainGameIntro", "load MainGameIntro", "load MainMenu", "load MainMenu");
-        Assert.Equal(2, Ads);
+        Assert.Equal(3, Ads);
     }
 
     [Fact]
