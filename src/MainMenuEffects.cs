@@ -112,12 +112,12 @@ public class MainMenuEffects : MonoBehaviour
         // Matched by exact GameObject name, so renaming the effect objects disables the credits.
         if (info.name.Equals("Credits"))
         {
-            CFObject.gameObject.SetActive(true);
+            CFObject.SetActive(true);
         }
 
         if (info.name.Equals("CreditsFendator"))
         {
-            CFObject.gameObject.SetActive(true);
+            CFObject.SetActive(true);
         }
     }
 }

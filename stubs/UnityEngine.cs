@@ -48,8 +48,6 @@ namespace UnityEngine
             Player.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public T AddComponent<T>() where T : MonoBehaviour, new()
         {
             T behaviour = new T { gameObject = this };
