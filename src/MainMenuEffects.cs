@@ -108,14 +108,14 @@ public class MainMenuEffects : MonoBehaviour
     // special callbacks
     void CallBackForEffects(EffectManager effect)
     {
-        GameObject info = effect.gameObject;
+        GameObject effectObject = effect.gameObject;
         // Matched by exact GameObject name, so renaming the effect objects disables the credits.
-        if (info.name.Equals("Credits"))
+        if (effectObject.name.Equals("Credits"))
         {
             CFObject.SetActive(true);
         }
 
-        if (info.name.Equals("CreditsFendator"))
+        if (effectObject.name.Equals("CreditsFendator"))
         {
             CFObject.SetActive(true);
         }
