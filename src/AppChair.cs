@@ -6,8 +6,8 @@ using System.Collections.Generic;
  * 
  * 
  * Usage:
- * _instance.ShowAd(); If ads are enabled, the XXXB ad will be shown without any restriction
- * _instance.ShowAdSafely(); If ads are enabled, they will still implement a security margin (currently 5 seconds) before shown again
+ * AppChair.Instance.ShowAd(); If ads are enabled, the XXXB ad will be shown without any restriction
+ * AppChair.Instance.ShowAdSafely(); If ads are enabled, they will still implement a security margin (currently 5 seconds) before shown again
  * 
  * 
  */
