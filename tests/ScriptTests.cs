@@ -4,12 +4,12 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Each job played through the start's own lines, as `dotnet run` plays them.
-public class JobTests
+// Each use of the scripts played through the start's own lines, as `dotnet run` plays them.
+public class ScriptTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public ScriptTests()
     {
         AppChair.Instance = null;
         Player.objects.Clear();
